@@ -23,8 +23,13 @@ public static class Scenes
         GameObject hub = new GameObject("sound");
         hub.AddComponent<sound_controller>();
         hub.AddComponent<dont_destroy>();
-        foreach (string source in Music) Object.DontDestroyOnLoad(Make(source).AddComponent<AudioSource>().gameObject);
-        foreach (string source in Effects) Object.DontDestroyOnLoad(Make(source).AddComponent<AudioSource>().gameObject);
+        foreach (string[] sources in new[] { Music, Effects })
+            foreach (string source in sources)
+            {
+                GameObject obj = Make(source);
+                obj.AddComponent<AudioSource>();
+                Object.DontDestroyOnLoad(obj);
+            }
     }
 
     /// <summary>Builds a scene by name; false when there is no such scene.</summary>

@@ -52,7 +52,6 @@ namespace UnityEngine
             if (level == null) return null;
             Application.levelToLoad = null;
             scene.RemoveAll(o => !kept.Contains(o));
-            Application.loadedLevelName = level;
             System.Console.WriteLine("level " + level + " loaded");
             return level;
         }
@@ -114,7 +113,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string loadedLevelName;
         internal static string levelToLoad;
 
         public static void LoadLevel(string name) { levelToLoad = name; }
