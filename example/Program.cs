@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +23,11 @@ public static class Program
     {
         Engine.Reset();
         Scenes.Sound();
+        Load(name);
+    }
+
+    static void Load(string name)
+    {
         scene = name;
         if (!Scenes.Build(name)) System.Console.WriteLine("no scene " + name);
     }
@@ -52,11 +56,7 @@ public static class Program
             for (int i = 0; i < frames; i++)
             {
                 string level = Engine.Frame();
-                if (level != null)
-                {
-                    scene = level;
-                    if (!Scenes.Build(level)) System.Console.WriteLine("no scene " + level);
-                }
+                if (level != null) Load(level);
             }
         }
         else if (words.Length == 3 && (words[0] == "send" || words[0] == "trigger" || words[0] == "collide"))

@@ -215,13 +215,13 @@ namespace UnityEngine
             Collider2D own = collider2D;
             if (velocity.y < 0 && own != null && own.enabled)
             {
-                float half = System.Math.Abs(transform.localScale.y) / 2;
+                float dx = next.x - transform.position.x, bottom = own.Bottom + next.y - transform.position.y;
                 foreach (Collider2D c in Engine.Colliders())
                 {
-                    if (c == own || c.isTrigger || c.Top > own.Bottom + 0.001f || c.Top < next.y - half) continue;
-                    float halfWidth = System.Math.Abs(transform.localScale.x) / 2;
-                    if (next.x + halfWidth <= c.Left || next.x - halfWidth >= c.Right) continue;
-                    next.y = c.Top + half;
+                    if (c == own || c.isTrigger || c.Top > own.Bottom + 0.001f || c.Top < bottom) continue;
+                    if (own.Right + dx <= c.Left || own.Left + dx >= c.Right) continue;
+                    next.y += c.Top - bottom;
+                    bottom = c.Top;
                     velocity.y = 0;
                 }
             }
