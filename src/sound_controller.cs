@@ -94,6 +94,10 @@ public class sound_controller : MonoBehaviour {
 	}
 	
 	public static void changeSong(string nex, float speed){
+		// The song already playing needs no fade; as next it would only fade against itself.
+		if(nex == current_song){
+			return;
+		}
 		// A speed of 2 selects the default crossfade step of 0.01 per frame; any other value is
 		// used directly as the step.
 		if(speed != 2){
@@ -105,6 +109,7 @@ public class sound_controller : MonoBehaviour {
 		// An unknown name leaves next unchanged, so the fade uses whatever next holds; songFade
 		// then does nothing if it is null.
 		changing = true;
+		AudioSource last = next;
 		if(next_song == "dub"){
 			next = dub;
 			next.volume = 0;
@@ -133,6 +138,10 @@ public class sound_controller : MonoBehaviour {
 			next = credits;
 			next.volume = 0;
 			next.Play ();
+		}
+		// A song that an earlier crossfade was bringing in stops once another takes its place.
+		if(last != null && last != next){
+			last.Stop ();
 		}
 	}
 	void Update(){

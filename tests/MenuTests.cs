@@ -72,8 +72,10 @@ public class MenuTests
 
         sound_controller.changeSong("no such song", 2);
         sound_controller.playSound("no such sound");
+        sound_controller.changeSong("ice", 2);
         Run("30");
         Assert.True(Playing("ice"));
+        Assert.Equal(0.3f, Get<AudioSource>("ice").volume);
         foreach (string song in Scenes.Music)
             Assert.Equal(song == "ice", Playing(song));
 
