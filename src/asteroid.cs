@@ -40,8 +40,8 @@ public class asteroid : MonoBehaviour {
         }
         if (coll.gameObject.name == "player")
         {
-            player_space P = coll.gameObject.GetComponent<player_space>();
-            P.playerHit(); 
+            player_space player = coll.gameObject.GetComponent<player_space>();
+            player.playerHit(); 
         }
     }
 }

@@ -254,9 +254,9 @@ public class game_controller : MonoBehaviour {
 
 
             float player_pos = player.transform.position.x;
-            float wap_pos = warp.transform.position.x;
+            float warp_pos = warp.transform.position.x;
 
-            float dis = Mathf.Abs(player_pos - wap_pos);
+            float dis = Mathf.Abs(player_pos - warp_pos);
 
             float thread_scale = thread.transform.localScale.x;
             float thread_size = thread.renderer.bounds.size.x;

@@ -10,14 +10,14 @@ public class game_controller_space : MonoBehaviour {
     private bool paused = false;
 
 
-    private GameObject planet;
+    private GameObject stuff;
     public bool starting = true;
     public bool ending = false;
     public bool dead = false;
     public float scroll_speed = 0.2f;
-    private float rotate_acc = 0.05f;
+    private float scroll_acc = 0.05f;
     public float intro_speed = 0.4f;
-    private float max_rot_speed;
+    private float max_scroll_speed;
 
     private GameObject player;
     private player_space player_control;
@@ -58,13 +58,13 @@ public class game_controller_space : MonoBehaviour {
         jetpack = GameObject.Find("jetpack");
         thread = GameObject.Find("thread");
         thread.transform.localScale = new Vector3(thread_start_scale * 2, thread_start_scale, thread.transform.localScale.z);
-        planet = GameObject.Find("stuff");
+        stuff = GameObject.Find("stuff");
         // The intro step per frame is 2% of the scroll speed.
         intro_speed = scroll_speed * 0.02f;
 
 
-        max_rot_speed = scroll_speed;
-        // Scrolling starts at double speed and eases down to max_rot_speed during the intro.
+        max_scroll_speed = scroll_speed;
+        // Scrolling starts at double speed and eases down to max_scroll_speed during the intro.
         scroll_speed = scroll_speed * 2;
 
         player = GameObject.Find("player");
@@ -101,7 +101,7 @@ public class game_controller_space : MonoBehaviour {
         {
             checkStart();
             moveThread();
-            checkRotate();
+            checkScroll();
             moveJet();
         }
     }
@@ -231,9 +231,9 @@ public class game_controller_space : MonoBehaviour {
 
 
             float player_pos = player.transform.position.x;
-            float wap_pos = warp.transform.position.x;
+            float warp_pos = warp.transform.position.x;
 
-            float dis = Mathf.Abs(player_pos - wap_pos);
+            float dis = Mathf.Abs(player_pos - warp_pos);
 
             float thread_scale = thread.transform.localScale.x;
             float thread_size = thread.renderer.bounds.size.x;
@@ -267,18 +267,18 @@ public class game_controller_space : MonoBehaviour {
     /// The scroll velocity is reapplied every frame, so anything else that changes that body's
     /// velocity is overwritten.
     /// </summary>
-    private void checkRotate()
+    private void checkScroll()
     {
         if (starting == false && ending == false)
         {
             float move_speed = scroll_speed;
-            planet.rigidbody2D.velocity = new Vector2 (-move_speed, 0);
+            stuff.rigidbody2D.velocity = new Vector2 (-move_speed, 0);
             rotateThread();
         }
     }
 
     /// <summary>
-    /// Intro phase: the scroll slows from double speed by rotate_acc per frame while the player
+    /// Intro phase: the scroll slows from double speed by scroll_acc per frame while the player
     /// moves right to starting_x.
     /// </summary>
     private void checkStart()
@@ -286,16 +286,16 @@ public class game_controller_space : MonoBehaviour {
 
         if (starting == true)
         {
-            if (scroll_speed > max_rot_speed)
+            if (scroll_speed > max_scroll_speed)
             {
-                scroll_speed -= rotate_acc;
+                scroll_speed -= scroll_acc;
             }
             else
             {
-                scroll_speed = max_rot_speed;
+                scroll_speed = max_scroll_speed;
             }
             float move_speed = scroll_speed;
-            planet.rigidbody2D.velocity = new Vector2(-move_speed, 0);
+            stuff.rigidbody2D.velocity = new Vector2(-move_speed, 0);
             float player_pos = player.transform.position.x;
             if (player_pos < starting_x)
             {
@@ -311,7 +311,7 @@ public class game_controller_space : MonoBehaviour {
 
                 setThread();
 
-                scroll_speed = max_rot_speed;
+                scroll_speed = max_scroll_speed;
                 player_control.jetAni();
 
                 float px = player.transform.position.x;
@@ -403,7 +403,7 @@ public class game_controller_space : MonoBehaviour {
         Quaternion target = Quaternion.Euler(0, 0, 0);
         thread.transform.rotation = target;
         ending = true;
-        planet.rigidbody2D.velocity = new Vector2 (0, 0);
+        stuff.rigidbody2D.velocity = new Vector2 (0, 0);
         warp_space w = GameObject.Find("warpend").GetComponent<warp_space>();
         w.end();
         GameObject fade = (GameObject)Instantiate(trans_fade, new Vector3(0, 0, -9), Quaternion.identity);

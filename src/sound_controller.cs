@@ -150,34 +150,34 @@ public class sound_controller : MonoBehaviour {
 		}
 	}
 
-	public static void startSong(string seng){
+	public static void startSong(string song){
 		changing = false;
-		current_song = seng;
-		if(seng == "dub"){
+		current_song = song;
+		if(song == "dub"){
 			current = dub;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "space"){
+		} else if(song == "space"){
 			current = space;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "menu"){
+		} else if(song == "menu"){
 			current = menu;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "calm"){
+		} else if(song == "calm"){
 			current = calm;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "desert"){
+		} else if(song == "desert"){
 			current = desert;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "ice"){
+		} else if(song == "ice"){
 			current = ice;
 			current.volume = vol;
 			current.Play ();
-		} else if(seng == "credits"){
+		} else if(song == "credits"){
 			current = credits;
 			// Credits start silent, unlike the other songs.
 			current.volume = 0;

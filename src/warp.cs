@@ -11,7 +11,7 @@ public class warp : MonoBehaviour {
 	/// <summary>
 	/// 500 frames at normal time scale before the thread appears; paused frames do not count.
 	/// </summary>
-	float tim = 500;
+	float thread_delay = 500;
 	void Start () {
 		game_control = GameObject.Find ("game controller").GetComponent<game_controller>();
 		thread = GameObject.Find ("warpthread");
@@ -22,8 +22,8 @@ public class warp : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!thread.renderer.enabled && Time.timeScale == 1){
-			tim--;
-			if(tim < 0){
+			thread_delay--;
+			if(thread_delay < 0){
 				thread.renderer.enabled = true;
 			}
 		}
