@@ -350,13 +350,10 @@ public class game_controller : MonoBehaviour {
 
         float speed = 2;
 
-        float max_rot = 30;
-
         float vel_y = player.rigidbody2D.velocity.y;
-        float vel_z = 0;
 
 
-        Quaternion target = Quaternion.Euler(vel_z, 0, vel_y + 5);
+        Quaternion target = Quaternion.Euler(0, 0, vel_y + 5);
 
         thread.transform.rotation = Quaternion.Slerp(thread.transform.rotation, target, Time.deltaTime * speed);
 
@@ -387,8 +384,7 @@ public class game_controller : MonoBehaviour {
         startShake(0.1f, 0.005f, true);
         thread.transform.position = warp.transform.position;
         thread.transform.position = new Vector3(thread.transform.position.x, thread.transform.position.y, 1);
-        Quaternion target = Quaternion.Euler(0, 0, 10);
-        thread.transform.rotation = target;
+        thread.transform.rotation = Quaternion.Euler(0, 0, 10);
         ending = true;
 
 

@@ -271,8 +271,7 @@ public class game_controller_space : MonoBehaviour {
     {
         if (starting == false && ending == false)
         {
-            float move_speed = scroll_speed;
-            stuff.rigidbody2D.velocity = new Vector2 (-move_speed, 0);
+            stuff.rigidbody2D.velocity = new Vector2 (-scroll_speed, 0);
             rotateThread();
         }
     }
@@ -294,8 +293,7 @@ public class game_controller_space : MonoBehaviour {
             {
                 scroll_speed = max_scroll_speed;
             }
-            float move_speed = scroll_speed;
-            stuff.rigidbody2D.velocity = new Vector2(-move_speed, 0);
+            stuff.rigidbody2D.velocity = new Vector2(-scroll_speed, 0);
             float player_pos = player.transform.position.x;
             if (player_pos < starting_x)
             {
@@ -361,14 +359,11 @@ public class game_controller_space : MonoBehaviour {
 
         float speed = 2;
 
-        float max_rot = 30;
-
         float vel_y = player.rigidbody2D.velocity.y;
-        float vel_z = 0;
 
 
         // Unlike the planet level, the thread has no extra tilt offset here.
-        Quaternion target = Quaternion.Euler(vel_z, 0, vel_y);
+        Quaternion target = Quaternion.Euler(0, 0, vel_y);
 
         thread.transform.rotation = Quaternion.Slerp(thread.transform.rotation, target, Time.deltaTime * speed);
 
@@ -400,8 +395,7 @@ public class game_controller_space : MonoBehaviour {
         jetHit();
         thread.transform.position = warpend.transform.position;
         thread.transform.position = new Vector3(thread.transform.position.x, thread.transform.position.y, 1);
-        Quaternion target = Quaternion.Euler(0, 0, 0);
-        thread.transform.rotation = target;
+        thread.transform.rotation = Quaternion.identity;
         ending = true;
         stuff.rigidbody2D.velocity = new Vector2 (0, 0);
         warp_space w = GameObject.Find("warpend").GetComponent<warp_space>();
